@@ -35,7 +35,8 @@ public class TagBase
                 Object.Destroy(child.Cast<Transform>().gameObject);
         }
 
-        textComponent = tag.transform.GetComponentInChildren<TextMeshProUGUI>();
+        // The doomed children are still there until the frame ends, so the trust text is taken by name
+        textComponent = tag.transform.Find("Trust Text").GetComponent<TextMeshProUGUI>();
     }
         
     // Move the tag around
