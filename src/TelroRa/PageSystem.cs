@@ -30,6 +30,8 @@ public class Page
         // Intantiate under the parented menu
         page = Object.Instantiate(vanillaPage, system.parentedMenu.currentPage);
         page.transform.localPosition = Vector3.zero;
+        // Hidden until the system cycles to it
+        page.gameObject.SetActive(false);
 
         // Remove the buttons on the ShortcutMenu
         foreach (var child in page) { Object.Destroy(child.Cast<Transform>().gameObject); }
@@ -130,7 +132,7 @@ public class PageSystem
         selectedPage = pages[currentIndex];
         selectedPage.page.gameObject.SetActive(true);
         
-        // only turn it off after the first page, we need to initialize all elements
+        // the first time there is no previous page to turn off
         if (previousIndex != -1) pages[previousIndex].page.gameObject.SetActive(false);
         
         
