@@ -233,11 +233,39 @@ public class ControlTests
     }
 
     [Fact]
+    public void ToggleFlipsOnClickAndOnRequestAndIgnoresClicksWhileNotInteractive()
+    {
+        var states = new List<bool>();
+        var toggle = new ToggleButton(MenuType.ShortcutMenu, TrustLevel.User, "On", "Off", "Flips", false, 1, 0, true, states.Add);
+        new ToggleButton(MenuType.UserSelect, TrustLevel.User, "A", "B", "", false, 0, 0, false, states.Add);
+        Transform button = ButtonManager.ShortcutMenu.Find("BlockButton(Clone)");
+        GameObject on = button.Find("Toggle_States_Visible/ON").gameObject, off = button.Find("Toggle_States_Visible/OFF").gameObject;
+        Assert.True(toggle.isToggled && on.activeSelf && !off.activeSelf);
+        Assert.Equal(new[] { "On", "Off" }, off.GetComponentsInChildren<Text>().Select(text => text.text));
+        Assert.True(ButtonManager.UserInteractMenu.Find("BlockButton(Clone)/Toggle_States_Visible/OFF").gameObject.activeSelf);
+
+        GameHost.Click(button.GetComponent<Button>());
+        Assert.False(toggle.isToggled || on.activeSelf || !off.activeSelf);
+        toggle.SetState(false);
+        toggle.SetState(true);
+        toggle.Toggle(false);
+        Assert.Equal(new[] { false, true }, states);
+        Assert.False(toggle.isToggled);
+
+        toggle.SetInteractive(false, "Not now");
+        GameHost.Click(button.GetComponent<Button>());
+        Assert.False(toggle.isToggled);
+        Assert.Equal("Not now", button.GetComponent<UiTooltip>().field_Public_String_0);
+    }
+
+    [Fact]
     public void ControlsAboveTheUsersLevelAreNotCreatedAndCategoriesPassTheirLevelOn()
     {
         Assert.Null(new MenuButton(MenuType.ShortcutMenu, TrustLevel.Trusted, "", "", false, 0, 0, () => { }).buttonObject);
         Assert.Null(new Slider(MenuType.ShortcutMenu, TrustLevel.Trusted, "").slider);
         Assert.Null(new SocialButton("", TrustLevel.Trusted, () => { }).button);
+        new ToggleButton(MenuType.ShortcutMenu, TrustLevel.Trusted, "", "", "", false, 0, 0, true, _ => { });
+        Assert.Null(ButtonManager.ShortcutMenu.Find("BlockButton(Clone)"));
 
         var hidden = new NestedMenuButton(MenuType.ShortcutMenu, TrustLevel.Trusted, "", "", false, 0, 0);
         Assert.Null(hidden.buttonObject);

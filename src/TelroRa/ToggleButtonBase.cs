@@ -1,4 +1,5 @@
 using System;
+using ItemOrbitStandalone;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -117,6 +118,20 @@ namespace TelroRa
 		{
 			buttonComponent.interactable = state;
 			SetToolTip(tooltipWarning);
+		}
+	}
+
+	public class ToggleButton : ToggleButtonBase
+	{
+		public ToggleButton(MenuType type, TrustLevel neededLevel, string onText, string offText, string tooltip, bool halfed, int x, int y, bool defaultState, Action<bool> onToggle)
+		{
+			if (UserVerificationManager.currentUserTrustLevel < (int)neededLevel)
+				return;
+
+			InstantiateNewButton(type, defaultState);
+			SetPosition(x, y, halfed);
+			SetText(onText, offText, tooltip);
+			SetAction(onToggle);
 		}
 	}
 }
