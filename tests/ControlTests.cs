@@ -111,6 +111,8 @@ public class ControlTests
         Page first = new(system, category.currentPage), second = new(system, category.currentPage);
         foreach (Page page in system.pages)
             for (int i = 0; i < 2; i++) page.Add(new NestedMenuButton(page.page, TrustLevel.User, "N", "", false, 3, 3));
+        var plain = new MenuButton(first.page, TrustLevel.User, "M", "", false, 0, 0, () => { });
+        first.Add(plain);
         first.SortButtons();
         system.Finish();
         AssertAt(first.buttons[1].buttonObject.transform, -210, 1471.6);
@@ -118,6 +120,8 @@ public class ControlTests
         GameHost.Click(category.buttonComponent);
         Assert.True(first.page.gameObject.activeInHierarchy);
         Assert.False(second.page.gameObject.activeInHierarchy);
+        GameHost.Click(plain.buttonComponent);
+        Assert.True(system.elements.gameObject.activeSelf);
         GameHost.Click(Control(system.elements, "PageUp"));
         Assert.False(first.page.gameObject.activeInHierarchy);
         Assert.True(second.page.gameObject.activeInHierarchy);
@@ -134,6 +138,9 @@ public class ControlTests
         GameHost.StepFrame();
         Assert.Empty(system.pages);
         Assert.Null(category.currentPage.Find("ShortcutMenu(Clone)"));
+        GameHost.Click(category.backButton);
+        GameHost.Click(category.buttonComponent);
+        Assert.True(category.currentPage.gameObject.activeSelf);
     }
 
     [Fact]

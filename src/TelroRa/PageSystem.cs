@@ -150,7 +150,7 @@ public class PageSystem
         
         // hide the page elements when a button opens its own menu,
         // show them again when the user goes back
-        foreach (ButtonBase btn in pages.SelectMany(p => p.buttons))
+        foreach (ButtonBase btn in pages.SelectMany(p => p.buttons).Where(btn => btn.backButton != null))
         {
             btn.buttonComponent.onClick.AddListener(new Action(() => elements.gameObject.SetActive(false)));
             btn.backButton.onClick.AddListener(new Action(() => elements.gameObject.SetActive(true)));
@@ -160,7 +160,7 @@ public class PageSystem
         // we also want to enable the selected subpage
         parentedMenu.buttonComponent.onClick.AddListener(new Action(() =>
         {
-            selectedPage.page.gameObject.SetActive(true);
+            selectedPage?.page.gameObject.SetActive(true);
             elements.gameObject.SetActive(true);
         }));
     }
@@ -178,6 +178,7 @@ public class PageSystem
             Object.Destroy(page.page.gameObject);
         }
         pages.Clear();
+        selectedPage = null;
         currentIndex = 0;
         previousIndex = -1;
     }

@@ -22,7 +22,7 @@ public class Object : Il2CppSystem.Object
 
     internal static void DestroyDoomed()
     {
-        foreach (GameObject obj in doomed) obj.transform.siblings.Remove(obj.transform);
+        foreach (GameObject obj in doomed) { obj.transform.siblings.Remove(obj.transform); obj.destroyed = true; }
         doomed.Clear();
     }
 
@@ -30,11 +30,14 @@ public class Object : Il2CppSystem.Object
         Transform.roots.Select(root => root.gameObject.GetComponentInChildren<T>()).FirstOrDefault(found => found != null);
 }
 
+public class MissingReferenceException(string message) : System.Exception(message);
+
 public sealed class GameObject : Object
 {
     public string name;
     public Transform transform { get; private set; }
     public bool activeSelf { get; private set; } = true;
+    internal bool destroyed;
     private List<Component> components = new();
 
     public GameObject(string name = "New Game Object")
@@ -47,7 +50,7 @@ public sealed class GameObject : Object
     public static GameObject Find(string name) => Transform.roots.Find(root => root.name == name.TrimStart('/'))?.gameObject;
 
     public bool activeInHierarchy => activeSelf && (transform.parent?.gameObject.activeInHierarchy ?? true);
-    public void SetActive(bool value) => activeSelf = value;
+    public void SetActive(bool value) => activeSelf = destroyed ? throw new MissingReferenceException($"{name} has been destroyed") : value;
 
     public T AddComponent<T>() where T : Component, new()
     {
