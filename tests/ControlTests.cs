@@ -199,6 +199,7 @@ public class ControlTests
         Assert.Same(ui.Find("MenuContent/Screens/Avatar").GetComponent<PageAvatar>(), shownAvatar);
         Assert.Equal("Plain", plain.button.GetComponentInChildren<Text>().text);
         AssertAt(forAvatar.button.transform, -930, -312);
+        GameHost.Click(new SocialButton("Bare", TrustLevel.User, 0).button.GetComponent<Button>());
     }
 
     [Fact]

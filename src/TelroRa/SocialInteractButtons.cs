@@ -49,11 +49,11 @@ public class SocialInteractBase
     public void SetText(string newText) { textComponent.text = newText; }
     
     // Do something with the shown user or avatar page
-    protected void SetAction(Action<APIUser> newAction) { buttonComponent.onClick.AddListener(new Action(() => { newAction.Invoke(Object.FindObjectOfType<PageUserInfo>().field_Public_APIUser_0); })); }
+    protected void SetAction(Action<APIUser> newAction) { buttonComponent.onClick.AddListener(new Action(() => { newAction?.Invoke(Object.FindObjectOfType<PageUserInfo>().field_Public_APIUser_0); })); }
     /// <summary>
     /// The PageAvatar found at click time is passed in.
     /// </summary>
-    protected void SetAction(Action<PageAvatar> newAction) { buttonComponent.onClick.AddListener(new Action(() => { newAction.Invoke(Object.FindObjectOfType<PageAvatar>()); })); }
+    protected void SetAction(Action<PageAvatar> newAction) { buttonComponent.onClick.AddListener(new Action(() => { newAction?.Invoke(Object.FindObjectOfType<PageAvatar>()); })); }
 
         
     // Move it around
