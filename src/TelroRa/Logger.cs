@@ -97,9 +97,7 @@ public static class Logger
         }
 
         // Real time ignores Time.timeScale. For example, 5 still means five wall-clock seconds.
-        WaitForSecondsRealtime waitDuration = new(duration);
-            
-        yield return waitDuration;
+        yield return new WaitForSecondsRealtime(duration);
 
         if (debug)
         {

@@ -29,7 +29,7 @@ public class Page
 
         // Intantiate under the parented menu
         page = Object.Instantiate(vanillaPage, system.parentedMenu.currentPage);
-        page.transform.localPosition = Vector3.zero;
+        page.localPosition = Vector3.zero;
         // Hidden until the system cycles to it
         page.gameObject.SetActive(false);
 

@@ -37,7 +37,7 @@ public class SliderBase
         userInteractMenu = shortcutMenu.transform.parent.Find("UserInteractMenu").gameObject;
             
         // determine our menu we are instantiating to
-        Transform currentPage = (type == MenuType.ShortcutMenu ? shortcutMenu.transform : userInteractMenu.transform);
+        Transform currentPage = type == MenuType.ShortcutMenu ? shortcutMenu.transform : userInteractMenu.transform;
         
         // instantiate the new slider to our current page based on our menu type
         slider = Object.Instantiate(uiSlider.gameObject, currentPage);
@@ -57,7 +57,7 @@ public class SliderBase
             
             
         sliderTextComp = slider.transform.Find("Fill Area/VolumeNumberText").GetComponent<Text>();
-        sliderTextComp.gameObject.transform.localScale = new Vector3(1.23f, 1f, 1f);
+        sliderTextComp.transform.localScale = new Vector3(1.23f, 1f, 1f);
 
         // The initial text uses F0 and later updates use F1. Percent is value / max, so default 1
         // with max 10 shows "10" and then "10.0" once moved.

@@ -26,14 +26,12 @@ public class SocialInteractBase
         isAvatarButton = isAvatar;
 
         // The button we want to copy
-        Transform obj = isAvatarButton ?
+        Transform original = isAvatarButton ?
             GameObject.Find("/UserInterface").transform.Find("MenuContent/Screens/Avatar/Change Button") :
             GameObject.Find("/UserInterface").transform.Find("MenuContent/Screens/UserInfo/Buttons/RightSideButtons/RightUpperButtonColumn/PlaylistsButton");
 
-        Transform orig = obj;
-        
         // Instatntiate a copy so the original does not get changed
-        button = Object.Instantiate(orig.gameObject, orig.parent);
+        button = Object.Instantiate(original.gameObject, original.parent);
         
         // Text shown on the button
         textComponent = button.GetComponentInChildren<Text>();

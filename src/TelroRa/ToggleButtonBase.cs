@@ -38,10 +38,10 @@ namespace TelroRa
 			// runs only what SetAction adds afterwards.
 			buttonComponent.onClick = new Button.ButtonClickedEvent();
 
-			stateOnToggle = togglesObject.transform.Find("ON").gameObject;
+			stateOnToggle = togglesObject.Find("ON").gameObject;
 			stateOnToggle.SetActive(defaultState);
 
-			stateOffToggle = togglesObject.transform.Find("OFF").gameObject;
+			stateOffToggle = togglesObject.Find("OFF").gameObject;
 			stateOffToggle.SetActive(!defaultState);
 			
 			isToggled = defaultState;
