@@ -79,14 +79,14 @@ public class PageSystem
         elements = new GameObject {
             name = "Elements",
             transform = { parent = menu.currentPage,
-                localPosition = Vector3.zero, localRotation = Quaternion.Euler(0, 0, 0), localScale = Vector3.one }
+                localPosition = Vector3.zero, localRotation = Quaternion.identity, localScale = Vector3.one }
         }.transform;
 
         pageHolder = new GameObject
         {
             name = "Page Holder",
             transform = { parent = elements.parent, // spawned on the category
-                localPosition = Vector3.zero, localRotation = Quaternion.Euler(0, 0, 0), localScale = Vector3.one }
+                localPosition = Vector3.zero, localRotation = Quaternion.identity, localScale = Vector3.one }
         }.transform;
           
         // instantiate page up and set its tooltip

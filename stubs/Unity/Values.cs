@@ -14,7 +14,7 @@ public record struct Vector3(float x, float y, float z = 0)
 
 public record struct Quaternion(float x, float y, float z)
 {
-    public static Quaternion Euler(float x, float y, float z) => new(x, y, z);
+    public static Quaternion identity => new(0, 0, 0);
 }
 
 public record struct Color(float r, float g, float b, float a = 1)
