@@ -123,7 +123,7 @@ public class PageSystem
     private void CyclePage(int index)
     {
         // no page or user requested the same page, or we couldn't find the next page
-        if (!pages.Any() || index == previousIndex || !pages.Exists(page => pages[index] != null))
+        if (!pages.Any() || index == previousIndex || pages[index] == null)
             return;
 
         // first time openning or we need to "cycle" to a new page
